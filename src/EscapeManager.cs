@@ -25,7 +25,7 @@ public class EscapeManager : MonoBehaviour
     private ResultMan resultMan;
 
     private GameObject inGameShopObj;
-    private InGameShop inGameShop;
+    private ShopManager inGameShop;
 
     private GameTutorial gameTutorial;
 
@@ -85,7 +85,7 @@ public class EscapeManager : MonoBehaviour
             replayMan = (GameObject.Find("ReplayMan")).GetComponent<ReplayMan>();
             resultMan = (GameObject.Find("ResultMan")).GetComponent<ResultMan>();
             inGameShopObj = GameObject.Find("Panel_PopUpWindow_Shop");
-            inGameShop = (GameObject.Find("ShopManager")).GetComponent<InGameShop>();
+            inGameShop = (GameObject.Find("ShopManager")).GetComponent<ShopManager>();
             gameTutorial = (GameObject.Find("TutorialMan")).GetComponent<GameTutorial>();
         }      
     }
@@ -232,9 +232,9 @@ public class EscapeManager : MonoBehaviour
                 }
                 if (!exist)
                 {
-                    // This check repeats the loop above, so it is true only when that loop found
-                    // no match.
-                    if (IsInUIObj(listUIObj[i]))
+                    // The negated check repeats the loop above, so it is true only when that loop
+                    // found no match.
+                    if (!IsInUIObj(listUIObj[i]))
                     {           
                         ++arrUIObjSize;
                         arrUIObj[arrUIObjSize - 1] = listUIObj[i];

@@ -68,7 +68,7 @@ public class LevelUpManager : MonoBehaviour
                 NoticeManager.g_afterYes = () =>
                 {
                     ResManager.userData.UserGold = ResManager.userData.UserGold - nGoldNeeded;
-                    ResManager.userData.UserLevel = ResManager.userData.UserLevel + 1;
+                    ResManager.userData.UserLevel = (byte)(ResManager.userData.UserLevel + 1);
         
                     // Saved before achievements and UI refresh, so the new level and gold persist
                     // even if a later step throws.

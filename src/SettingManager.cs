@@ -27,6 +27,8 @@ public class SettingManager : MonoBehaviour
         allObj = FindObjectsOfType<GameObject>();
 
         m_objSelectLangPanel = GameObject.Find("Panel_PopUpWindow_Setting_LanguageChange");
+        // Found while active, then closed until SwitchSelectLanguage opens it.
+        m_objSelectLangPanel.SetActive(false);
 	}
 
     private void OnEnable()

@@ -139,7 +139,11 @@ public class ShopManager : MonoBehaviour {
 			// Slot index 6-11 is passed through unchanged to the billing request.
 			iabManagerScript.RequestBuyingCash(nCashSlotIdx);
 		};
-		GUIManager.OpenRootPanel ("Notice");
+		// In the game scene the notice is that scene's own, not the menu's root panel.
+		if (NoticeManager.g_noticeUse == NoticeUSE.GameScene)
+			NoticeManager.g_objNoticeInGameScene.SetActive(true);
+		else
+			GUIManager.OpenRootPanel ("Notice");
 		NoticeManager.NoticePopUpType (true);
 	}
 	

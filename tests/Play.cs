@@ -1,0 +1,95 @@
+// Drives the scenes that host/Scenes.cs builds with the host's own commands, as a player would.
+using System;
+using System.IO;
+using System.Reflection;
+using UnityEngine;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+public abstract class Play : IDisposable
+{
+	protected readonly string m_strSavePath = Path.Combine(Path.GetTempPath(), "save-" + Guid.NewGuid() + ".json");
+
+	static Play()
+	{
+		Scenes.Register();
+	}
+
+	// A first start of the program on an empty save.
+	protected Play()
+	{
+		Restart();
+	}
+
+	// What a new run of the program starts from; the save file stays.
+	protected void Restart()
+	{
+		PlayerPrefs.Load(m_strSavePath);
+		typeof(GUIManager).GetField("g_bFirstGUIMan", BindingFlags.Static | BindingFlags.NonPublic).SetValue(null, true);
+		Localization.instance.currentLanguage = "US";
+		AiYouXiBilling.Instance.m_bAnswerPaid = false;
+		Player.g_bIsDie = false;
+		Engine.IsQuit = false;
+		Engine.Errors.Clear();
+	}
+
+	public void Dispose()
+	{
+		File.Delete(m_strSavePath);
+		Assert.Empty(Engine.Errors);
+	}
+
+	// A host command line: tap, key, touch, wait, pause, show.
+	protected static string Run(string strCommand)
+	{
+		return Program.Run(strCommand.Split(' '));
+	}
+
+	protected static void Load(string strScene)
+	{
+		Engine.LoadScene(strScene);
+	}
+
+	// The menu after the splash and the title.
+	protected static void Menu()
+	{
+		Load("Scene_MainUI");
+		if (Active("Panel_Title"))
+			Run("tap GUIManager OnClickTitlePage");
+	}
+
+	// A round of a game after the first one, started from the menu.
+	protected static void Round()
+	{
+		ResManager.userData.IsFirstGame = false;
+		Menu();
+		Run("tap GUIManager GameStart");
+	}
+
+	protected static bool Active(string strName)
+	{
+		return GameObject.Find(strName) != null;
+	}
+
+	protected static string Text(string strLabel)
+	{
+		return GameObject.Find(strLabel).GetComponent<UILabel>().text;
+	}
+
+	protected static T Get<T>(string strName) where T : class
+	{
+		return GameObject.Find(strName).GetComponent<T>();
+	}
+
+	protected static Player Girl { get { return GameMan.m_player; } }
+	protected static MapMan Map { get { return Get<MapMan>("MapMan"); } }
+
+	// Runs frames until the condition holds, at most for the given seconds.
+	protected static bool RunUntil(Func<bool> condition, float fSeconds)
+	{
+		for (int i = 0; i < fSeconds * 30 && !condition(); ++i)
+			Engine.Frame();
+		return condition();
+	}
+}
