@@ -136,8 +136,6 @@ public class Player : MonoBehaviour
 		m_fPoisonTime -= dt;
 		m_fPowerTime -= dt;
 		m_fMagnetTime -= dt;
-		if (m_fMagnetTime > 0)
-			Magnet();
 
 		Fall(dt);
 		if (IsStanding())
@@ -146,6 +144,8 @@ public class Player : MonoBehaviour
 			if (m_fHitWait <= 0)
 				Hit();
 		}
+		if (m_fMagnetTime > 0)
+			Magnet();
 
 		// Poison makes HP drain twice as fast.
 		m_fHP -= m_charInfo.ReduceHPPerSec * dt * (m_fPoisonTime > 0 ? 2 : 1);
@@ -266,12 +266,16 @@ public class Player : MonoBehaviour
 					return;
 				}
 			}
-			float fStep = Math.Min(fMove, (nLine + 1) * GameConfig.nBlockSize - m_fDepth);
+			float fNext = (nLine + 1) * GameConfig.nBlockSize;
+			float fStep = Math.Min(fMove, fNext - m_fDepth);
 			m_fDepth += fStep;
 			m_fScroll += fStep;
 			fMove -= fStep;
-			if (IsAligned())
+			if (m_fDepth >= fNext)
+			{
+				m_fDepth = fNext;
 				PassLine(nLine + 1);
+			}
 		}
 	}
 

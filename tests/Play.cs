@@ -62,8 +62,8 @@ public abstract class Play : IDisposable
 	// A round of a game after the first one, started from the menu.
 	protected static void Round()
 	{
-		ResManager.userData.IsFirstGame = false;
 		Menu();
+		ResManager.userData.IsFirstGame = false;
 		Run("tap GUIManager GameStart");
 	}
 
@@ -91,5 +91,50 @@ public abstract class Play : IDisposable
 		for (int i = 0; i < fSeconds * 30 && !condition(); ++i)
 			Engine.Frame();
 		return condition();
+	}
+}
+
+// The round as the tests see it: the girl's column, depth and the block under her.
+public abstract class RoundPlay : Play
+{
+	protected static int Col { get { return (int)System.Math.Round(Girl.GetPosition().x / GameConfig.nBlockSize) + GameConfig.nBlockColCnt / 2; } }
+	protected static float Depth { get { return -Girl.GetPosition().y; } }
+	protected static int Line { get { return (int)(Depth / GameConfig.nBlockSize); } }
+
+	// The live block she stands on, if any.
+	protected static Block Under
+	{
+		get
+		{
+			Block block = Depth % GameConfig.nBlockSize == 0 ? Map.GetBlock(Col, Line + 1) : null;
+			return block != null && block.GetBlockHP() > 0 ? block : null;
+		}
+	}
+
+	// The premium purchase, paid by the test's own call to the billing stand-in.
+	protected static void BuyPremium()
+	{
+		AiYouXiBilling.Instance.m_bAnswerPaid = true;
+		Run("tap GameMan EnterAuth");
+		AiYouXiBilling.Instance.m_bAnswerPaid = false;
+	}
+
+	// Falls to the trial limit, taking a potion whenever her HP runs low.
+	protected static bool ReachTrialLimit()
+	{
+		return RunUntil(() =>
+		{
+			if (Girl.GetHP() < 100)
+				Girl.Take(40);
+			return Active("Panel_PopUpWindow_Notice_PremiumPurchase");
+		}, 120);
+	}
+
+	// Traps until her HP is gone, then the frames that see it.
+	protected static void Kill()
+	{
+		while (Girl.GetHP() > 0)
+			Girl.Take(80);
+		Run("wait 0.1");
 	}
 }

@@ -311,9 +311,15 @@ namespace UnityEngine
             m_objOwner.SendMessage(strMethod, arg);
         }
 
+        // A copy whose arrays are its own, as a clone's serialized fields are.
         internal object CopyFields()
         {
-            return MemberwiseClone();
+            object copy = MemberwiseClone();
+            for (Type type = GetType(); type != typeof(Component); type = type.BaseType)
+                foreach (FieldInfo fi in type.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
+                    if (fi.GetValue(this) is Array)
+                        fi.SetValue(copy, ((Array)fi.GetValue(this)).Clone());
+            return copy;
         }
     }
 
