@@ -101,10 +101,10 @@ public static class Scenes
 		GameObject anchor = Obj("FullScreenAnchor", null);
 		anchor.tag = "FullScreenAnchor";
 		SplashManager sm = Add<SplashManager>("SplashManager", null);
-		sm.objAiyouxi = Sprite("Sprite_Logo_Aiyouxi", anchor);
-		sm.objLenovo = Sprite("Sprite_Logo_Lenovo", anchor);
-		sm.objGarroRia = Sprite("Sprite_Logo_GarroRia", anchor);
-		sm.objObtatia = Sprite("Sprite_Logo_Obtatia", anchor);
+		sm.objAiyouxi = Sprite("Sprite_Logo1", anchor);
+		sm.objLenovo = Sprite("Sprite_Logo3", anchor);
+		sm.objGarroRia = Sprite("Sprite_Logo2", anchor);
+		sm.objObtatia = Sprite("Sprite_Logo4", anchor);
 	}
 
 	// The notice popup: its message and the Yes/No or OK buttons.

@@ -16,14 +16,14 @@ public class MenuTests : Play
 	public void SplashShowsItsLogosInTurnThenTheMenu()
 	{
 		Load("Scene_Splash");
-		Assert.True(Active("Sprite_Logo_Aiyouxi"));
+		Assert.True(Active("Sprite_Logo1"));
 		Run("wait 1");
-		Assert.True(Active("Sprite_Logo_GarroRia"));
-		Assert.False(Active("Sprite_Logo_Aiyouxi"));
+		Assert.True(Active("Sprite_Logo2"));
+		Assert.False(Active("Sprite_Logo1"));
 		Run("wait 1");
-		Assert.True(Active("Sprite_Logo_Lenovo"));
+		Assert.True(Active("Sprite_Logo3"));
 		Run("wait 1");
-		Assert.True(Active("Sprite_Logo_Obtatia"));
+		Assert.True(Active("Sprite_Logo4"));
 		Run("wait 0.3");
 		Assert.Equal("Scene_MainUI", Application.loadedLevelName);
 	}

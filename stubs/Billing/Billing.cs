@@ -1,16 +1,15 @@
 // Stand-ins for the two billing SDKs. No payment can be made here: every purchase answers unpaid
-// through the callback the game names, unless a test's own call sets m_bAnswerPaid.
+// through the callback the game names; only a test's own call may set AiYouXi's m_bAnswerPaid.
 using UnityEngine;
 
 public class CmBillingAndroid
 {
     public static CmBillingAndroid Instance = new CmBillingAndroid();
-    public bool m_bAnswerPaid;
 
-    // Answers "index|1" when paid, "index|0" when not, by SendMessage to the named object.
+    // Answers "index|0", unpaid, by SendMessage to the named object.
     public void DoBilling(bool bUseSms, bool bRepeated, string strBillingIndex, string strCpParam, string strObject, string strCallback)
     {
-        GameObject.Find(strObject).SendMessage(strCallback, strBillingIndex + "|" + (m_bAnswerPaid ? "1" : "0"));
+        GameObject.Find(strObject).SendMessage(strCallback, strBillingIndex + "|0");
     }
 
     public void ExitWithUI()

@@ -6,9 +6,9 @@ using UnityEngine;
 
 namespace AnimationOrTween
 {
-    public enum Trigger { OnClick, OnHover, OnPress }
+    public enum Trigger { OnClick }
 
-    public enum Direction { Reverse = -1, Toggle = 0, Forward = 1 }
+    public enum Direction { Forward }
 }
 
 public class UIPanel : MonoBehaviour

@@ -43,23 +43,19 @@ namespace UnityEngine
             return base.GetHashCode();
         }
 
-        // Clones a game object (or the object of a component) with copies of its components and children.
+        // Clones a game object with copies of its components and children.
         public static Object Instantiate(Object original)
         {
-            GameObject objSrc = original as GameObject ?? ((Component)original).gameObject;
-            GameObject objNew = objSrc.Clone(null);
+            GameObject objNew = ((GameObject)original).Clone(null);
             Engine.Activate(objNew);
-            if (original is Component)
-                return objNew.GetComponent(original.GetType());
             return objNew;
         }
 
         public static Object Instantiate(Object original, Vector3 position, Quaternion rotation)
         {
-            Object obj = Instantiate(original);
-            GameObject go = obj as GameObject ?? ((Component)obj).gameObject;
-            go.transform.localPosition = position;
-            return obj;
+            GameObject objNew = (GameObject)Instantiate(original);
+            objNew.transform.localPosition = position;
+            return objNew;
         }
 
         public static void Destroy(Object obj)
@@ -165,11 +161,6 @@ namespace UnityEngine
         public T GetComponent<T>() where T : class
         {
             return m_listComp.OfType<T>().FirstOrDefault();
-        }
-
-        public Component GetComponent(Type type)
-        {
-            return m_listComp.FirstOrDefault(c => type.IsInstanceOfType(c));
         }
 
         public T[] GetComponents<T>() where T : class
@@ -306,11 +297,6 @@ namespace UnityEngine
             return m_objOwner.GetComponents<T>();
         }
 
-        public void SendMessage(string strMethod, object arg)
-        {
-            m_objOwner.SendMessage(strMethod, arg);
-        }
-
         // A copy whose arrays are its own, as a clone's serialized fields are.
         internal object CopyFields()
         {
@@ -376,12 +362,6 @@ namespace UnityEngine
                 if (value != null)
                     value.m_listChild.Add(this);
             }
-        }
-
-        public Vector3 position
-        {
-            get { return m_trfParent == null ? localPosition : m_trfParent.position + localPosition; }
-            set { localPosition = m_trfParent == null ? value : value - m_trfParent.position; }
         }
 
         // Any child of that name, active or not.

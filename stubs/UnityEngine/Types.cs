@@ -35,11 +35,6 @@ namespace UnityEngine
             return new Vector3(a.x + b.x, a.y + b.y, a.z + b.z);
         }
 
-        public static Vector3 operator -(Vector3 a, Vector3 b)
-        {
-            return new Vector3(a.x - b.x, a.y - b.y, a.z - b.z);
-        }
-
         public override string ToString()
         {
             return string.Format("({0:0}, {1:0}, {2:0})", x, y, z);
@@ -51,7 +46,7 @@ namespace UnityEngine
         public static Quaternion identity = new Quaternion();
     }
 
-    public enum RuntimePlatform { WindowsEditor, Android, IPhonePlayer }
+    public enum RuntimePlatform { Android }
 
     public static class Application
     {
@@ -92,9 +87,9 @@ namespace UnityEngine
         public static float deltaTime = 1 / 30f;
     }
 
-    public enum KeyCode { None, Escape, A, D, S }
+    public enum KeyCode { Escape, A, D, S }
 
-    public enum TouchPhase { Began, Moved, Stationary, Ended, Canceled }
+    public enum TouchPhase { Began }
 
     public struct Touch
     {
@@ -185,14 +180,13 @@ namespace UnityEngine
     {
         public AudioClip clip;
         public bool mute;
-        public bool loop;
         public float pitch = 1;
         private bool m_bPlaying;
         private float m_fStart;
 
         public bool isPlaying
         {
-            get { return m_bPlaying && clip != null && (loop || Engine.s_fTime - m_fStart < clip.length); }
+            get { return m_bPlaying && clip != null && Engine.s_fTime - m_fStart < clip.length; }
         }
 
         public void Play()
@@ -216,11 +210,10 @@ namespace UnityEngine
     {
     }
 
-    public enum FontStyle { Normal, Bold, Italic, BoldAndItalic }
+    public enum FontStyle { Normal }
 
     public struct LayerMask
     {
-        public int value;
     }
 
     public static class Random

@@ -17,7 +17,7 @@ namespace ex2D.Detail
 
 public class exPlane : MonoBehaviour
 {
-    public enum Anchor { TopLeft, TopCenter, TopRight, MidLeft, MidCenter, MidRight, BotLeft, BotCenter, BotRight }
+    public enum Anchor { MidCenter, BotCenter }
 
     public Anchor anchor = Anchor.MidCenter;
 }
