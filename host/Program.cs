@@ -35,6 +35,8 @@ public static class Program
 				GameObject obj = aWord.Length > 2 ? GameObject.Find(aWord[1]) : null;
 				if (obj == null)
 					return "no active object " + (aWord.Length > 1 ? aWord[1] : "") + "\n";
+				if (!IsButtonMethod(obj, aWord[2]))
+					return "no button calls " + aWord[2] + "\n";
 				if (aWord.Length > 3)
 					obj.SendMessage(aWord[2], Arg(aWord[3]));
 				else
@@ -65,6 +67,13 @@ public static class Program
 			default:
 				return "unknown command " + aWord[0] + "\n";
 		}
+	}
+
+	// A button reaches public methods only, and never the answers that only the billing SDK gives.
+	private static bool IsButtonMethod(GameObject obj, string strMethod)
+	{
+		return strMethod != "AfterAuth" && strMethod != "IncreaseCash"
+			&& obj.GetComponents<MonoBehaviour>().Any(mb => mb.GetType().GetMethods().Any(m => m.Name == strMethod && !m.IsStatic));
 	}
 
 	private static object Arg(string strArg)

@@ -123,7 +123,8 @@ public class Player : MonoBehaviour
 
 	public void UpdateFrame()
 	{
-		if (!m_bInit || m_bPause || m_bDead)
+		// Past the trial limit only the premium purchase lets the round go on.
+		if (!m_bInit || m_bPause || m_bDead || (m_bAuthShown && !ResManager.userData.bAuthorizedUser))
 			return;
 		float dt = Time.deltaTime;
 

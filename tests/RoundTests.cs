@@ -171,6 +171,11 @@ public class RoundTests : RoundPlay
 		Assert.Equal(fHP, Girl.GetHP());
 		Assert.True(Active("Panel_PopUpWindow_Notice_PremiumPurchase"));
 		Assert.False(ResManager.userData.bAuthorizedUser);
+		Assert.Equal("no button calls AfterAuth\n", Run("tap GameMan AfterAuth true"));
+		Assert.Equal("no button calls IncreaseCash\n", Run("tap IAB_Manager IncreaseCash 11"));
+		Run("tap GameMan OnClickPausedResume");
+		Run("wait 1");
+		Assert.Equal(fDepth, Depth);
 
 		Run("tap GameMan CancelAuth");
 		Assert.Equal("Scene_MainUI", Application.loadedLevelName);
