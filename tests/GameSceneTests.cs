@@ -4,8 +4,6 @@ using Xunit;
 
 public class GameSceneTests : RoundPlay
 {
-	private static SaveDataForm Save { get { return ResManager.userData; } }
-
 	[Fact]
 	public void FirstGameShowsTheGuideAndLaterGamesStartAtOnce()
 	{

@@ -5,8 +5,6 @@ using Xunit;
 
 public class MenuTests : Play
 {
-	private static SaveDataForm Save { get { return ResManager.userData; } }
-
 	private static void Yes()
 	{
 		Run("tap NoticeManager NoticeYesClick");

@@ -82,6 +82,7 @@ public abstract class Play : IDisposable
 		return GameObject.Find(strName).GetComponent<T>();
 	}
 
+	protected static SaveDataForm Save { get { return ResManager.userData; } }
 	protected static Player Girl { get { return GameMan.m_player; } }
 	protected static MapMan Map { get { return Get<MapMan>("MapMan"); } }
 
