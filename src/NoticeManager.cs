@@ -88,7 +88,7 @@ public class NoticeManager : MonoBehaviour
 
     public void NoticeConfirmClick()
     {
-        GUIManager.CloseRootPanel("Notice");
+        NoticeNoClick();
     }
 
     public void NoticeExitClick()

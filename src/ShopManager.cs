@@ -80,11 +80,11 @@ public class ShopManager : MonoBehaviour {
 				
 				GUIManager.InitGoldCashLabel ();
 			};
-			GUIManager.OpenRootPanel ("Notice");
+			OpenNotice ();
 			NoticeManager.NoticePopUpType (true);
 		} else {
 			NoticeManager.SetNoticeLabel (NoticeManager.NoticeType.NoCash);
-			GUIManager.OpenRootPanel ("Notice");
+			OpenNotice ();
 			NoticeManager.NoticePopUpType (false);
 		}
 	}
@@ -139,12 +139,17 @@ public class ShopManager : MonoBehaviour {
 			// Slot index 6-11 is passed through unchanged to the billing request.
 			iabManagerScript.RequestBuyingCash(nCashSlotIdx);
 		};
-		// In the game scene the notice is that scene's own, not the menu's root panel.
+		OpenNotice ();
+		NoticeManager.NoticePopUpType (true);
+	}
+
+	// In the game scene the notice is that scene's own, not the menu's root panel.
+	static void OpenNotice()
+	{
 		if (NoticeManager.g_noticeUse == NoticeUSE.GameScene)
 			NoticeManager.g_objNoticeInGameScene.SetActive(true);
 		else
 			GUIManager.OpenRootPanel ("Notice");
-		NoticeManager.NoticePopUpType (true);
 	}
 	
 	public void CashShopSlot1()
@@ -205,7 +210,7 @@ public class ShopManager : MonoBehaviour {
 		{
 			Debug.Log(i);
 			// 골드 설정
-			wGoldSlot[i,0].text = ("+" + (shopInfos[i].Bonus * 100).ToString() + "%");
+			wGoldSlot[i,0].text = ("+" + (shopInfos[i].Bonus * 100).ToString("G7") + "%");
 			// A zero bonus hides the badge; the count text is the same in both branches.
 			if (shopInfos[i].Bonus == 0) {
 				ContainerBonus[i].SetActive (false);
@@ -217,7 +222,7 @@ public class ShopManager : MonoBehaviour {
 			wGoldSlot[i,1].text = shopInfos[i].GoldPrice.ToString();
 
 			// 캐쉬 설정
-			wCashSlot[i,0].text = ("+" + (shopInfos[i + 6].Bonus * 100).ToString() + "%");
+			wCashSlot[i,0].text = ("+" + (shopInfos[i + 6].Bonus * 100).ToString("G7") + "%");
 			if (shopInfos[i + 6].Bonus == 0) {
 				ContainerBonus[i+6].SetActive (false);
 				wCashSlot [i,2].text = ResManager.Int2String (shopInfos [i + 6].CashCount);

@@ -89,6 +89,18 @@ public class GameSceneTests : RoundPlay
 		Run("tap NoticeManager NoticeYesClick");
 		Assert.False(Active("Panel_PopUpWindow_Notice"));
 		Assert.Equal(10, Save.UserCash);
+		Run("tap ShopManager GoldShopMenuClick");
+		Run("tap ShopManager GoldShopSlot3");
+		Assert.Equal("Not enough cash.", Text("Label_DynamicText_Notice_Message"));
+		Assert.True(Active("Container_Switch1_OK"));
+		Run("tap NoticeManager NoticeConfirmClick");
+		Assert.False(Active("Panel_PopUpWindow_Notice"));
+		Run("tap ShopManager GoldShopSlot2");
+		Assert.True(Active("Container_Switch1_YesOrNo"));
+		Run("tap NoticeManager NoticeYesClick");
+		Assert.False(Active("Panel_PopUpWindow_Notice"));
+		Assert.Equal(0, Save.UserCash);
+		Assert.Equal(8000 + 2200, Save.UserGold);
 		Run("tap ShopManager ShopCloseAtGame");
 		Assert.False(Active("Panel_PopUpWindow_Shop"));
 		Assert.True(RunUntil(() => Active("Panel_GameResult"), 11));

@@ -184,7 +184,7 @@ public class MenuTests : Play
 		Assert.Equal("5", Text("Label_DynamicText_Price_Gold_1"));
 		Assert.Equal("1,000", Text("Label_DynamicText_Count_Gold_1"));
 		Assert.False(Active("Container_Switch1_IsDiscount_Gold_1"));
-		Assert.Equal("+10%", Text("Label_DynamicText_Value_Gold_2"));
+		Assert.Equal("+30%", Text("Label_DynamicText_Value_Gold_4"));
 		Run("tap ShopManager GoldShopSlot1");
 		Yes();
 		Assert.Equal(9000, Save.UserGold);
