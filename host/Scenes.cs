@@ -253,8 +253,6 @@ public static class Scenes
 		tm.panelBooster = Panel("Panel_Tutorial_BoosterUseGuide", null);
 		tm.panelCostume = Panel("Panel_Tutorial_CostumeGuide", null);
 		tm.panelFree = Panel("Panel_Tutorial_FreeGuide", null);
-		// Nothing opens or closes the free guide, so it starts closed.
-		tm.panelFree.SetActive(false);
 		tm.panelLevelUp = Panel("Panel_Tutorial_LevelUpGuide", null);
 		Panel("Panel_Tutorial_StateInfoGuide", null);
 		Label("Label_Guide", tm.panelBooster, "Guide: turn a booster on before a round");

@@ -121,16 +121,19 @@ private AudioSource audioHit;
 	// SetDelayBreak 와 같이 사용 가능
     public void SetVWave(float fDelay)
     {
-        // Both waves share one delay, so setting either restarts the delay for the other.
+        // Both waves share one delay, so setting either restarts the delay for the other. A shake
+        // already under way runs to its end, so the block comes back to its place.
         m_fDelayWave = fDelay;
-        m_nVWave = 8;
+        if (m_nVWave <= 0)
+            m_nVWave = 8;
     }
 
 	// SetDelayBreak 와 같이 사용 가능
     public void SetHWave(float fDelay)
     {
         m_fDelayWave = fDelay;
-        m_nHWave = 8;
+        if (m_nHWave <= 0)
+            m_nHWave = 8;
     }
 
     private void ShowSuitableSprite()

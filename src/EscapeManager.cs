@@ -47,8 +47,7 @@ public class EscapeManager : MonoBehaviour
             }
         }
 
-        // Capacity is the number of candidates, so at most that many panels can be stacked;
-        // AddUIObj writes past the end if more are pushed.
+        // Capacity starts at the number of candidates; AddUIObj grows it when more are pushed.
         arrUIObj = new GameObject[listUIObj.Count];
 
         mainPanelSize = mainPanel.Length;
@@ -236,6 +235,8 @@ public class EscapeManager : MonoBehaviour
                     // found no match.
                     if (!IsInUIObj(listUIObj[i]))
                     {           
+                        if (arrUIObjSize == arrUIObj.Length)
+                            System.Array.Resize(ref arrUIObj, arrUIObjSize + 1);
                         ++arrUIObjSize;
                         arrUIObj[arrUIObjSize - 1] = listUIObj[i];
                     }
@@ -251,6 +252,8 @@ public class EscapeManager : MonoBehaviour
     {
         if (!IsInUIObj(obj))
         {
+            if (arrUIObjSize == arrUIObj.Length)
+                System.Array.Resize(ref arrUIObj, arrUIObjSize + 1);
             ++arrUIObjSize;
             arrUIObj[arrUIObjSize - 1] = obj;
         }
@@ -341,9 +344,8 @@ public class EscapeManager : MonoBehaviour
     {
         for (int i = mainPanelSize; i < arrUIObjSize; ++i)
         {
-            // The loop stops before j reaches mainPanelSize, so that slot is never compared, and
-            // matches are set to null rather than removed; a later RearrangeUIObj removes them.
-            for (int j = i - 1; j > mainPanelSize; --j)
+            // Matches are set to null rather than removed; a later RearrangeUIObj removes them.
+            for (int j = i - 1; j >= mainPanelSize; --j)
             {
                 if (arrUIObj[i] == arrUIObj[j])
                 {

@@ -409,6 +409,7 @@ public class GUIManager : MonoBehaviour {
 		case "TutorialFaceBookLogin":
 			break;
 		case "TutorialFree":
+			p_pnTutorial_Free.SetActive(false);
 			break;
 		case "TutorialLevelUp":
 			p_pnTutorial_LevelUp.SetActive(false);
@@ -866,7 +867,7 @@ public class GUIManager : MonoBehaviour {
 			wdCharStat [1].text = m_fSpeed.ToString() + " + " + charInfos.CosInfo[loc_nCosId].IncVelMove.ToString();
             
 		}
-		if ( charInfos.CosInfo[loc_nCosId].IncBuffTime == 0.0f)
+		if ( charInfos.CosInfo[loc_nCosId].IncSuperDiveDistance == 0)
 		{
 			wdCharStat [3].text = m_fItemDuration.ToString();
 		}

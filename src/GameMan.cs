@@ -170,7 +170,7 @@ public class GameMan : MonoBehaviour
     {
         // Ignored until the player is initialised, for example during the tutorial or when the app
         // pauses early.
-        if (!m_player.IsInit())
+        if (!m_player || !m_player.IsInit())
             return;
 
         m_bPaused = true;

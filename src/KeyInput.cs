@@ -63,7 +63,7 @@ public static class KeyInput
 					} 
 					else if (m_bRight == false && m_bLeft == true ) 
 					{
-						if(touch.x < Screen.width) 
+						if(touch.x < Screen.width / 2) 
 						{
 							if (touch.x < m_fScreenWidthQuarter) 
 							{

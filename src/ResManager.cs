@@ -189,32 +189,34 @@ public static class ResManager
 		// 혹시나, CharNum, BoosterNum이 늘어났었을때 Check
 		if (userData.NumberOfChar != numberOfChar)
 		{
-			// Pre-increments the stored count, then fills costume slots for the newly added
-			// characters. Example: stored 3, current 5 gives i = 4 and 5 over four costume slots
-			// each.
-			for(int i=++userData.NumberOfChar; i<=numberOfChar; ++i) 
+			// The costume arrays grow to the current count, then the newly added characters get
+			// their costume slots. Example: stored 3, current 5 gives i = 3 and 4 over four costume
+			// slots each.
+			System.Array.Resize(ref userData.OwnCostume, numberOfChar * 10);
+			System.Array.Resize(ref userData.UsingCosIds, numberOfChar);
+			for(int i=userData.NumberOfChar; i<numberOfChar; ++i) 
 			{
 				for(int j=0; j<4; ++j)
 				{
 					userData.SetOwnCostume(i, j, false);
 				}
 			}
-			// Starts at the already incremented count, so with stored 3 and current 5 only index 4
-			// is set to costume 0.
 			for(int i=userData.NumberOfChar; i<numberOfChar; ++i)
 			{
 				userData.UsingCosIds[i] = 0;
 			}
+			userData.NumberOfChar = numberOfChar;
 		}
 
 		if(userData.NumberOfBooster != numberOfBooster) // Dev에서 계속 바꾸기 때문에
 		{
-			// Pre-increments the stored booster count and clears flags up to and including
-			// numberOfBooster.
-			for(int i=++userData.NumberOfBooster; i<=numberOfBooster; ++i) 
+			// BoosterVal takes the current count, and the flags of the added boosters are cleared.
+			System.Array.Resize(ref userData.BoosterVal, numberOfBooster);
+			for(int i=userData.NumberOfBooster; i<numberOfBooster; ++i) 
 			{
 				userData.BoosterVal[i] = false;
 			}
+			userData.NumberOfBooster = numberOfBooster;
 		}
 		
 		// didAchieve

@@ -144,6 +144,7 @@ public class SelectCostumeManager : MonoBehaviour
 	{
         ResManager.userData.SetUsingCosId(0);
         SelectCostumeExitClick();
+        ResManager.WriteSaveData();
 	}
 
     private void BuyCostumeAfterYes(int nCostumeID)

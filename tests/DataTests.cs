@@ -48,6 +48,20 @@ public class DataTests : Play
 		ResManager.ReadSaveData();
 		Assert.Equal(1234, ResManager.userData.UserGold);
 		Assert.True(ResManager.userData.GetOwnCostume(1, 2));
+
+		// A save from before the second character and the last two boosters.
+		ResManager.userData.NumberOfChar = 1;
+		ResManager.userData.OwnCostume = new bool[10];
+		ResManager.userData.UsingCosIds = new int[1];
+		ResManager.userData.NumberOfBooster = 2;
+		ResManager.userData.BoosterVal = new bool[2];
+		ResManager.WriteSaveData();
+		ResManager.ReadSaveData();
+		Assert.Equal(2, ResManager.userData.NumberOfChar);
+		Assert.Equal(4, ResManager.userData.NumberOfBooster);
+		Assert.False(ResManager.userData.GetOwnCostume(1, 3));
+		Assert.Equal(0, ResManager.userData.UsingCosIds[1]);
+		Assert.False(ResManager.userData.BoosterVal[3]);
 	}
 
 	[Fact]

@@ -31,6 +31,7 @@ public class MenuTests : Play
 	{
 		Load("Scene_MainUI");
 		Assert.True(Active("Panel_Title"));
+		Assert.False(Active("Panel_Tutorial_FreeGuide"));
 		Run("tap GUIManager OnClickTitlePage");
 		Assert.False(Active("Panel_Title"));
 		Assert.Equal("8,000", Text("Label_DynamicText_Price_Gold"));

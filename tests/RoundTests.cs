@@ -42,6 +42,19 @@ public class RoundTests : RoundPlay
 		Assert.False(block.gameObject);
 	}
 
+	// Her hits come faster than a shake ends; the block never drifts from its row.
+	[Fact]
+	public void AHardBlockShakesUnderHerHitsAndStaysInItsRow()
+	{
+		Round();
+		Assert.True(RunUntil(() => Under != null, 60));
+		Block block = Under;
+		block.ReduceHP(-1000);
+		float fRowY = Player.nScreenY - GameConfig.nBlockSize;
+		Assert.False(RunUntil(() => Math.Abs(Math.Round(block.transform.localPosition.y - fRowY)) > 16, 2));
+		Assert.True(block.GetBlockHP() > 0);
+	}
+
 	[Fact]
 	public void GoldPotionsAndTrapsDoWhatTheTablesSay()
 	{
