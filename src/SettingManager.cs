@@ -172,7 +172,7 @@ public class SettingManager : MonoBehaviour
 		p_wdSFXOff.SetActive(true);
 		p_wdSFXon.SetActive(false);
 
-        //用 effect SFX's state as the global effect's flag
+        //Use effect SFX's state as the global effect's flag
         //그리고 한번에 플레이 되기 위해서 mute로 볼륨을 0으로 조절한다.
         //but must be set volume in options as they are before turn off (confirmed with client)
 
@@ -189,7 +189,7 @@ public class SettingManager : MonoBehaviour
 		p_wdSFXOff.SetActive(false);
 		p_wdSFXon.SetActive(true);
 
-        //用 effect SFX's state as the global effect's flag
+        //Use effect SFX's state as the global effect's flag
         //그리고 한번에 플레이 되기 위해서 mute로 볼륨을 0으로 조절한다.
         //but must be set volume in options as they are before turn off (confirmed with client)
 
