@@ -80,12 +80,12 @@ public class EscapeManager : MonoBehaviour
         {
             // These lookups exist only in the game scene, so the main UI scene leaves them null
             // and must never reach the branches that use them.
-            gameMan = (GameObject.Find("GameMan")).GetComponent<GameMan>();
-            replayMan = (GameObject.Find("ReplayMan")).GetComponent<ReplayMan>();
-            resultMan = (GameObject.Find("ResultMan")).GetComponent<ResultMan>();
+            gameMan = GameObject.Find("GameMan").GetComponent<GameMan>();
+            replayMan = GameObject.Find("ReplayMan").GetComponent<ReplayMan>();
+            resultMan = GameObject.Find("ResultMan").GetComponent<ResultMan>();
             inGameShopObj = GameObject.Find("Panel_PopUpWindow_Shop");
-            inGameShop = (GameObject.Find("ShopManager")).GetComponent<ShopManager>();
-            gameTutorial = (GameObject.Find("TutorialMan")).GetComponent<GameTutorial>();
+            inGameShop = GameObject.Find("ShopManager").GetComponent<ShopManager>();
+            gameTutorial = GameObject.Find("TutorialMan").GetComponent<GameTutorial>();
         }      
     }
 

@@ -625,8 +625,7 @@ public class GUIManager : MonoBehaviour {
 	{
 		for (int i = 0; i < 4; i++ ) {
 			// BoosterVal has four entries, one per booster index 0 to 3.
-			bool at = (bool)ResManager.userData.BoosterVal[i];
-			if(at)
+			if(ResManager.userData.BoosterVal[i])
 			{
 				ResManager.userData.BoosterVal[i] = false;
 				ResManager.userData.UserGold += ResManager.GetBoosterInfo (i).ReqBoosterGold;
@@ -697,7 +696,7 @@ public class GUIManager : MonoBehaviour {
 						// effect under objBuyingCharacterEffectTransform.
 						ResManager.userData.SetOwnCostume( ResManager.userData.UsingCharId, 0, true);
 						ResManager.userData.UserGold -= charInfos.ReqGold;
-						ResManager.userData.UsingCosIds[(int)ResManager.userData.UsingCharId] = (byte)0;
+						ResManager.userData.UsingCosIds[ResManager.userData.UsingCharId] = 0;
 						ResManager.WriteSaveData ();
 						GameObject t = Instantiate(objBuyingCharacterEffect) as GameObject;
 						t.transform.parent = objBuyingCharacterEffectTransform;
@@ -964,8 +963,6 @@ public class GUIManager : MonoBehaviour {
 	/// </summary>
 	public static void CharIdleAnimation()
 	{
-		int charId = ResManager.userData.UsingCharId;
-		int cosId = ResManager.userData.GetUsingCosId();
 		GameObject.Find ("GUIManager").GetComponent<GUIManager>().StartCharAnimationPlay();
 	}
 	

@@ -56,7 +56,7 @@ public static class GameConfig
 	
 	public static bool IsAndroid()
 	{
-		return (Application.platform == RuntimePlatform.Android) ? true : false;
+		return Application.platform == RuntimePlatform.Android;
 	}
 	
 	public static string GetMarketURL()

@@ -49,7 +49,7 @@ public class GameMan : MonoBehaviour
         if (!ResManager.bReadData)
             ResManager.ReadData();
         // BGM is muted rather than left unplayed, so pitch and pause calls still work.
-        GetComponent<AudioSource>().mute = (ResManager.userData.PlayBGMSound? false : true);    
+        GetComponent<AudioSource>().mute = !ResManager.userData.PlayBGMSound;    
 
         Data.Booster.InitBoosterData();
     }
@@ -286,7 +286,7 @@ public class GameMan : MonoBehaviour
                 m_objNewPanelResult.SetActive(isOn);
                 if (isOn)
                 {
-                    (GameObject.Find("ResultMan")).GetComponent<ResultMan>().SetResultLabel();
+                    GameObject.Find("ResultMan").GetComponent<ResultMan>().SetResultLabel();
                     // Result replaces the replay panel.
                     SwitchPanelType("Replay", false);
                 }

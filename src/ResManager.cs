@@ -222,9 +222,7 @@ public static class ResManager
 		// didAchieve
 		if (userData.DidAchievement.GetLength(0) < (int)ACName.NO)
 		{
-			bool[] didAchievement = userData.DidAchievement;
-			System.Array.Resize(ref didAchievement, (int)ACName.NO);
-			userData.DidAchievement = didAchievement;
+			System.Array.Resize(ref userData.DidAchievement, (int)ACName.NO);
 		}
 
 		if (GameConfig.sdkType == SDKType.HeYouXi)
@@ -393,9 +391,7 @@ public static class ResManager
 	private static string ReadDataString(string strDataName)
 	{
 		TextAsset txtJson = Resources.Load(string.Format("JSons/{0}", strDataName)) as TextAsset;
-		string strTemp = txtJson.text;
-
-		return strTemp;
+		return txtJson.text;
 	}
 	#endregion
 	
@@ -520,9 +516,7 @@ public static class ResManager
 		if(num == 0)
 			return "0";
 
-		string str = string.Format("{0:#,###}", num);
-
-		return str;
+		return string.Format("{0:#,###}", num);
 	}
 
 	#endregion

@@ -39,7 +39,6 @@ public class ShopManager : MonoBehaviour {
 	}
 
 	void Start () {
-		iabManagerScript = null;
 		iabManagerScript = GameObject.Find("IAB_Manager").GetComponent <IAB_ManagerScript>();
 		if(iabManagerScript == null) {
 			Debug.Log("Iab Manager Script is null");
