@@ -138,11 +138,11 @@ public class SaveDataForm
 	public bool bAuthorizedUser = false;
 	
 	public bool GetOwnCostume(int usingCharId, int usingCosId) {
-		return OwnCostume[usingCharId * 10 + usingCosId];
+		return OwnCostume[usingCharId * ResConstants.g_nCostumeTypeCount + usingCosId];
 	}
 	
 	public void SetOwnCostume(int usingCharId, int usingCosId, bool bOwn) {
-		OwnCostume[usingCharId * 10 + usingCosId] = bOwn;
+		OwnCostume[usingCharId * ResConstants.g_nCostumeTypeCount + usingCosId] = bOwn;
 	}
 	
 	public int GetUsingCosId() {

@@ -623,7 +623,7 @@ public class GUIManager : MonoBehaviour {
 	/// </summary>
 	public void UnusualCloseCheckBooster()
 	{
-		for (int i = 0; i < 4; i++ ) {
+		for (int i = 0; i < ResConstants.g_nBoosterMaxCount; i++ ) {
 			// BoosterVal has four entries, one per booster index 0 to 3.
 			if(ResManager.userData.BoosterVal[i])
 			{

@@ -96,7 +96,7 @@ public class ReplayMan : MonoBehaviour
 				Player.g_bIsDie = false;
 				GameMan.m_player.ReplayGame();	
 
-				for(int i = 0; i < 4; i++)
+				for(int i = 0; i < ResConstants.g_nBoosterMaxCount; i++)
 				{
 					ResManager.userData.BoosterVal[i] = false;
 				}
@@ -118,7 +118,7 @@ public class ReplayMan : MonoBehaviour
 		GameMan.SwitchPanelType("Replay", false);
 		Player.g_bIsDie = false;
 
-		for(int i = 0; i < 4; i++)
+		for(int i = 0; i < ResConstants.g_nBoosterMaxCount; i++)
 		{
 			ResManager.userData.BoosterVal[i] = false;
 		}

@@ -192,7 +192,7 @@ public static class ResManager
 			// The costume arrays grow to the current count, then the newly added characters get
 			// their costume slots. Example: stored 3, current 5 gives i = 3 and 4 over four costume
 			// slots each.
-			System.Array.Resize(ref userData.OwnCostume, numberOfChar * 10);
+			System.Array.Resize(ref userData.OwnCostume, numberOfChar * ResConstants.g_nCostumeTypeCount);
 			System.Array.Resize(ref userData.UsingCosIds, numberOfChar);
 			for(int i=userData.NumberOfChar; i<numberOfChar; ++i) 
 			{
@@ -469,7 +469,7 @@ public static class ResManager
 		numberOfChar = CharInfos.Length;
 		numberOfBooster = BoosterInfos.Length;
 		// Room for ten costume slots per character, though only four per character are set.
-		userData.OwnCostume = new bool[numberOfChar * 10];
+		userData.OwnCostume = new bool[numberOfChar * ResConstants.g_nCostumeTypeCount];
 		userData.BoosterVal = new bool[numberOfBooster];
 		userData.UsingCosIds = new int[numberOfChar];
 		userData.DidAchievement = new bool[(int)ACName.NO];
