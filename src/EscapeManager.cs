@@ -261,44 +261,44 @@ public class EscapeManager : MonoBehaviour
 
     bool IsInIgnorePanel(GameObject obj)
     {
-        bool flag = false;
+        bool isIn = false;
         for (int i = 0; i < ignorePanel.Length; ++i)
         {
             if (ignorePanel[i].gameObject == obj)
             {
-                flag = true;
+                isIn = true;
                 break;
             }
         }
-        return flag;
+        return isIn;
     }
 
     bool IsInUnconditionalAddObj(GameObject obj)
     {
-        bool flag = false;
+        bool isIn = false;
         for (int i = 0; i < unconditionalAddObj.Length; ++i)
         {
             if (unconditionalAddObj[i].gameObject == obj)
             {
-                flag = true;
+                isIn = true;
                 break;
             }
         }
-        return flag;
+        return isIn;
     }
 
     bool IsInMainPanel(GameObject obj)
     {
-        bool flag = false;
+        bool isIn = false;
         for (int i = 0; i < mainPanel.Length; ++i)
         {
             if (mainPanel[i].gameObject == obj)
             {
-                flag = true;
+                isIn = true;
                 break;
             }
         }
-        return flag;
+        return isIn;
     }
 
     public void SetIsUsingKey(bool value)
@@ -308,16 +308,16 @@ public class EscapeManager : MonoBehaviour
 
     bool IsInUIObj(GameObject obj)
     {
-        bool flag = false;
+        bool isIn = false;
         for (int i = 0; i < arrUIObjSize; ++i)
         {
             if (arrUIObj[i].gameObject == obj)
             {
-                flag = true;
+                isIn = true;
                 break;
             }
         }
-        return flag;
+        return isIn;
     }
 
     public void RearrangeUIObj()    // 비활성화된 UI 삭제

@@ -841,71 +841,71 @@ public class GUIManager : MonoBehaviour {
 	/// </summary>
 	public static void InitCharStatLabel()
 	{
-		float m_fMaxHP = charInfos.MaxHP + charInfos.LevelInfo[ResManager.userData.UserLevel-1].IncMaxHP;
-		float m_fSpeed = charInfos.VelMove + charInfos.LevelInfo[ResManager.userData.UserLevel-1].IncVelMove;
-		float m_fPower = charInfos.BaseAttackPower + charInfos.LevelInfo[ResManager.userData.UserLevel-1].IncPower;
-		float m_fItemDuration = charInfos.LevelInfo[ResManager.userData.UserLevel-1].IncSuperDiveDistance;
+		float fMaxHP = charInfos.MaxHP + charInfos.LevelInfo[ResManager.userData.UserLevel-1].IncMaxHP;
+		float fSpeed = charInfos.VelMove + charInfos.LevelInfo[ResManager.userData.UserLevel-1].IncVelMove;
+		float fPower = charInfos.BaseAttackPower + charInfos.LevelInfo[ResManager.userData.UserLevel-1].IncPower;
+		float fItemDuration = charInfos.LevelInfo[ResManager.userData.UserLevel-1].IncSuperDiveDistance;
 		
 		int loc_nCosId = ResManager.userData.GetUsingCosId();
 		
 		if ( charInfos.CosInfo[loc_nCosId].IncMaxHP == 0 )
 		{
-			wdCharStat [0].text = m_fMaxHP.ToString();
+			wdCharStat [0].text = fMaxHP.ToString();
 		}
 		else
 		{
-			wdCharStat [0].text = m_fMaxHP.ToString() + " + " + charInfos.CosInfo[loc_nCosId].IncMaxHP.ToString();
+			wdCharStat [0].text = fMaxHP.ToString() + " + " + charInfos.CosInfo[loc_nCosId].IncMaxHP.ToString();
             
 		}
 		if ( charInfos.CosInfo[loc_nCosId].IncVelMove == 0.0f )
 		{
-			wdCharStat [1].text = m_fSpeed.ToString();
+			wdCharStat [1].text = fSpeed.ToString();
 		}
 		else
 		{
-			wdCharStat [1].text = m_fSpeed.ToString() + " + " + charInfos.CosInfo[loc_nCosId].IncVelMove.ToString();
+			wdCharStat [1].text = fSpeed.ToString() + " + " + charInfos.CosInfo[loc_nCosId].IncVelMove.ToString();
             
 		}
 		if ( charInfos.CosInfo[loc_nCosId].IncSuperDiveDistance == 0)
 		{
-			wdCharStat [3].text = m_fItemDuration.ToString();
+			wdCharStat [3].text = fItemDuration.ToString();
 		}
 		else
 		{
-			wdCharStat [3].text = m_fItemDuration.ToString() + " + " + charInfos.CosInfo[loc_nCosId].IncSuperDiveDistance.ToString();
+			wdCharStat [3].text = fItemDuration.ToString() + " + " + charInfos.CosInfo[loc_nCosId].IncSuperDiveDistance.ToString();
 		}
 		
 		// Raw power is shown as a tier from 1 to 4. For example, 105 gives 2, 150 gives 3 and 250
 		// gives 4.
-		if ( m_fPower > 218)
+		if ( fPower > 218)
 		{
 			wdCharStat[2].text = "4";
-			m_fPower = 4f;
+			fPower = 4f;
 		}
-		else if( m_fPower > 110 )
+		else if( fPower > 110 )
 		{
 			wdCharStat[2].text = "3";
-			m_fPower = 3f;
+			fPower = 3f;
 		}
-		else if( m_fPower > 99 )
+		else if( fPower > 99 )
 		{
 			wdCharStat[2].text = "2";
-			m_fPower = 2f;
+			fPower = 2f;
 		}
 		else
 		{
 			wdCharStat[2].text = "1";
-			m_fPower = 1f;
+			fPower = 1f;
 		}
 		
 		// HP bar is (HP + bonus - 350) / 550. For example, 625 gives 0.5. Values outside 350..900
 		// fall outside 0..1.
-		m_objProgressbarHP.GetComponent<UISlider>().value = ( m_fMaxHP + charInfos.CosInfo[loc_nCosId].IncMaxHP - m_nMinHP ) / ( m_nMaxHP - m_nMinHP );//550
+		m_objProgressbarHP.GetComponent<UISlider>().value = ( fMaxHP + charInfos.CosInfo[loc_nCosId].IncMaxHP - m_nMinHP ) / ( m_nMaxHP - m_nMinHP );//550
 		// The power tier is divided by 5, so the top tier 4 fills the bar to 0.8.
-		m_objProgressbarPower.GetComponent<UISlider>().value = m_fPower / 5;
+		m_objProgressbarPower.GetComponent<UISlider>().value = fPower / 5;
 		// Speed bar is (speed + bonus - 750) / 650. For example, 1075 gives 0.5.
-		m_objProgressbarSpeed.GetComponent<UISlider>().value = ( m_fSpeed + charInfos.CosInfo[loc_nCosId].IncVelMove - m_nMinSpeed ) / ( m_nMaxSpeed - m_nMinSpeed ); //650
-		m_objProgressbarBuff.GetComponent<UISlider>().value = ( m_fItemDuration + charInfos.CosInfo[loc_nCosId].IncSuperDiveDistance ) / m_nMaxItemEffect;//20
+		m_objProgressbarSpeed.GetComponent<UISlider>().value = ( fSpeed + charInfos.CosInfo[loc_nCosId].IncVelMove - m_nMinSpeed ) / ( m_nMaxSpeed - m_nMinSpeed ); //650
+		m_objProgressbarBuff.GetComponent<UISlider>().value = ( fItemDuration + charInfos.CosInfo[loc_nCosId].IncSuperDiveDistance ) / m_nMaxItemEffect;//20
 		SetCharNameLabel();
 	}
 	

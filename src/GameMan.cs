@@ -1,5 +1,4 @@
 using UnityEngine;
-using System.Collections.Generic;
 using JsonFx.Json;
 using System;
 
@@ -41,8 +40,6 @@ public class GameMan : MonoBehaviour
     private int m_nOrgCardLevel;
 
     public static EscapeManager escapeManager;
-
-    private static Dictionary<string, int> ao;
 
     void Awake()
     {

@@ -12,14 +12,14 @@ public class ReplayMan : MonoBehaviour
 	
 	int m_nRemainLife;
 	int m_nReqMoney;
-	float m_nRemainTime;
+	float m_fRemainTime;
 	bool charDie;
 	
 	void Start () 
 	{
 
 		m_nRemainLife = 3;
-		m_nRemainTime = 10;
+		m_fRemainTime = 10;
 		m_objShopPanel = GameObject.Find("Panel_PopUpWindow_Shop");
 		m_objTimeHeart = GameObject.Find("Sprite_Image_CurrentHeart");
 		m_objRemainHeart1 = GameObject.Find("Sprite_Image_RemainHeart1");
@@ -44,7 +44,7 @@ public class ReplayMan : MonoBehaviour
 		HaveShortageMoney();
 
 
-		if(m_nRemainTime < 0 || m_nRemainLife <= 0 ) {
+		if(m_fRemainTime < 0 || m_nRemainLife <= 0 ) {
 			ExitReplayPanel();
 		}
 		
@@ -86,7 +86,7 @@ public class ReplayMan : MonoBehaviour
 			{
 				ResManager.userData.UserCash -= m_nReqMoney;
 				m_nRemainLife--;
-				m_nRemainTime = 10;
+				m_fRemainTime = 10;
 				ResManager.WriteSaveData();
 				
 				AchievementMan.ReserveUnlockAchievement(ResManager.ACName.CONTINUEPLAY);
@@ -128,15 +128,15 @@ public class ReplayMan : MonoBehaviour
 	void SetLabel()
 	{
 		m_lblCostPrice.text = m_nReqMoney.ToString();
-		m_lblCountDown.text = ((int)m_nRemainTime).ToString();
-		m_objTimeHeart.GetComponent<UISprite>().fillAmount = (m_nRemainTime - 1) / 10;
+		m_lblCountDown.text = ((int)m_fRemainTime).ToString();
+		m_objTimeHeart.GetComponent<UISprite>().fillAmount = (m_fRemainTime - 1) / 10;
 		
 		if ( m_objShopPanel.activeInHierarchy == true || NoticeManager.g_objNoticeInGameScene.activeInHierarchy == true) 
 		{
 		} 
 		else
 		{			
-			m_nRemainTime -= Time.deltaTime;
+			m_fRemainTime -= Time.deltaTime;
 		}
 
 		
